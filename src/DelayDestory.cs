@@ -1,0 +1,46 @@
+using UnityEngine;
+
+public class DelayDestory : MonoBehaviour 
+{
+	public bool isEnable = false;
+    public bool isParticle = true;
+    public float delayTime = 1.0f;
+
+	void Start ()
+    {
+        if (isParticle)
+        {
+
+            ParticleSystem[] tempP = this.GetComponentsInChildren<ParticleSystem>();
+            for (int i = 0; i < tempP.Length; i++)
+            {
+                // Order 25 draws these particles above renderers with a lower order in the same
+                // layer.
+                tempP[i].GetComponent<Renderer>().sortingOrder = 25;
+            }
+
+        }
+
+        Invoke("Destroy", delayTime);
+	}
+
+	void OnEnable()
+	{
+		if (isEnable)
+			Invoke("Destroy", delayTime);
+	}
+
+    /// <summary>
+    /// With isEnable set, the object is only deactivated, and OnEnable schedules it again when
+    /// reused.
+    /// </summary>
+    void Destroy()
+    {
+		if(isEnable){
+			gameObject.SetActive(false);
+		}
+        else if(!isEnable){
+			Object.Destroy(gameObject);
+		}
+    }
+}
