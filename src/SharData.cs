@@ -68,12 +68,12 @@ public class SharData : MonoBehaviour
     /// SaveBejewered runs.
     /// </summary>
     public int bejewrdCount { 
-        get { return 999999999; }
+        get { return int.Parse(Decrypt(sGem, "12345678901234567890123456789012")); }
         set { sGem = Encrypt(value.ToString(), "12345678901234567890123456789012"); } 
     }
 
     public int goldCount {
-        get { return 999999999; }
+        get { return int.Parse(Decrypt(sGold, "12345678901234567890123456789012")); }
         set { sGold = Encrypt(value.ToString(), "12345678901234567890123456789012"); }
     }
 
