@@ -65,6 +65,9 @@ public class EffectTests : SceneTest
 		Assert.NotEqual(0f, look.cam.transform.localPosition.magnitude);
 		Run(0.2f);
 		Near(Vector3.zero, look.cam.transform.localPosition);
+
+		look.SetZoom(1.6f);
+		Near(0.16f, look.zoom, 0.0001f);
 	}
 
 	[Fact]
