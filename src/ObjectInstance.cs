@@ -112,10 +112,13 @@ public class ObjectInstance : MonoBehaviour
 		float dist = range;
 		foreach (GameObject obj in mapObjects)
 		{
-			if (obj != null && obj.activeSelf && Mathf.Abs(obj.transform.position.x - x) <= dist)
+			if (obj == null || !obj.activeSelf)
+				continue;
+			float d = Mathf.Abs(obj.transform.position.x - x);
+			if (d <= dist)
 			{
 				closed = obj.transform;
-				dist = Mathf.Abs(obj.transform.position.x - x);
+				dist = d;
 			}
 		}
 		return closed;

@@ -4,13 +4,9 @@ using Xunit;
 
 public class EffectTests : SceneTest
 {
-	static ChildLerpColor Fader(Transform parent, float x)
+	static ChildLerpColor Fader(Transform parent)
 	{
-		return Make<ChildLerpColor>(f =>
-		{
-			f.transform.localPosition = new Vector3(x, 0f, 0f);
-			new GameObject("sprite").AddComponent<SpriteRenderer>().transform.SetParent(f.transform);
-		}, parent);
+		return Make<ChildLerpColor>(f => new GameObject("sprite").AddComponent<SpriteRenderer>().transform.SetParent(f.transform), parent);
 	}
 
 	[Fact]
@@ -22,8 +18,8 @@ public class EffectTests : SceneTest
 		List<Transform> backs = new List<Transform>();
 		for (int i = 0; i < 3; i++)
 		{
-			clouds.Add(Fader(rig, 0f));
-			stars.Add(Fader(rig, 0f));
+			clouds.Add(Fader(rig));
+			stars.Add(Fader(rig));
 			backs.Add(new GameObject("back").transform);
 			backs[i].SetParent(rig);
 			backs[i].localPosition = new Vector3(-5.8f + 5.8f * i, 0f, 0f);
@@ -73,7 +69,7 @@ public class EffectTests : SceneTest
 	[Fact]
 	public void ChildFadeTurnsEveryChildSpriteWhiteWithTheAlpha()
 	{
-		ChildLerpColor fader = Fader(null, 0f);
+		ChildLerpColor fader = Fader(null);
 		SpriteRenderer second = new GameObject("second").AddComponent<SpriteRenderer>();
 		second.color = new Color(1f, 0f, 0f, 1f);
 		second.transform.SetParent(fader.transform);
