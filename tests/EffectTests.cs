@@ -135,10 +135,10 @@ public class EffectTests : SceneTest
 		Near(target, to.transform.position);
 		Near(target, pingPong.transform.position);
 		Near(Vector3.zero, from.transform.position);
-		Run(0.5f, 0.1f);
+		Run(0.2f, 0.1f);
 		Near(target, to.transform.position);
-		Near(1f, pingPong.transform.position.x);
-		Near(1f, loop.transform.position.x);
+		Near(1.6f, pingPong.transform.position.x);
+		Near(0.4f, loop.transform.position.x);
 	}
 
 	[Fact]
