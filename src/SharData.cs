@@ -523,6 +523,7 @@ public class SharData : MonoBehaviour
         PlayerPrefs.SetInt("trapLevel", trapLevel);
         PlayerPrefs.SetInt("wallLevel", wallLevel);
         PlayerPrefs.SetInt("mineLevel", mineLevel);
+        PlayerPrefs.SetInt("fireLevle", fireLevle);
         PlayerPrefs.SetInt("posionAtk", posionAtk);
         PlayerPrefs.SetInt("posionDur", posionDur);
         PlayerPrefs.SetFloat("ufoTime", ufoTime);
@@ -636,6 +637,7 @@ public class SharData : MonoBehaviour
         PlayerPrefs.SetInt("trapLevel", trapLevel);
         PlayerPrefs.SetInt("wallLevel", wallLevel);
         PlayerPrefs.SetInt("mineLevel", mineLevel);
+        PlayerPrefs.SetInt("fireLevle", fireLevle);
         PlayerPrefs.SetInt("posionAtk", posionAtk);
         PlayerPrefs.SetInt("posionDur", posionDur);
         PlayerPrefs.SetFloat("ufoTime", ufoTime);

@@ -19,8 +19,8 @@ public class UI_Move : MonoBehaviour
 	#region Cycle Method
 	void Start ()
 	{
-		// Saved as world position even when IsLocal is set, and used by ReverseMoveTo and Reset.
-		StartPosition = this.transform.position;
+		// Saved as local position when IsLocal is set, else as world position; used by ReverseMoveTo and Reset.
+		StartPosition = IsLocal ? this.transform.localPosition : this.transform.position;
 		
 		// With IsEffect set, TargetPosition is an offset from the start, e.g. start (2,0,0) plus
 		// (0,1,0) moves to (2,1,0).
@@ -127,7 +127,10 @@ public class UI_Move : MonoBehaviour
 	
 	public void Reset()		// 초기 위치로 돌아감.
 	{
-		this.transform.position = StartPosition;
+		// The editor also sends Reset when the component is added, before Start has saved a position.
+		if (!Application.isPlaying) return;
+		if (IsLocal) this.transform.localPosition = StartPosition;
+		else this.transform.position = StartPosition;
 	}
 	#endregion
 }

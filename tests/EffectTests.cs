@@ -105,7 +105,7 @@ public class EffectTests : SceneTest
 		Assert.Same(w1, ui.weaponRenderer.sprite);
 	}
 
-	static UI_Move Mover(baseValue.MoveType type, Vector3 start, Vector3 target, bool isEffect = false)
+	static UI_Move Mover(baseValue.MoveType type, Vector3 start, Vector3 target, bool isEffect = false, bool isLocal = false, Transform parent = null)
 	{
 		return Make<UI_Move>(m =>
 		{
@@ -114,7 +114,8 @@ public class EffectTests : SceneTest
 			m.TargetPosition = target;
 			m.MoveTime = 1f;
 			m.IsEffect = isEffect;
-		});
+			m.IsLocal = isLocal;
+		}, parent);
 	}
 
 	[Fact]
@@ -141,21 +142,26 @@ public class EffectTests : SceneTest
 		Near(0.4f, loop.transform.position.x);
 	}
 
-	[Fact]
-	public void ReverseResetAndEffectOffsets()
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void ReverseResetAndEffectOffsets(bool isLocal)
 	{
-		UI_Move move = Mover(baseValue.MoveType.To, new Vector3(2f, 0f, 0f), new Vector3(0f, 1f, 0f), true);
+		// Under a parent away from the origin, a local move offsets from, and returns to, its local start.
+		Transform parent = new GameObject("Panel").transform;
+		parent.position = new Vector3(5f, 0f, 0f);
+		UI_Move move = Mover(baseValue.MoveType.To, new Vector3(7f, 0f, 0f), new Vector3(0f, 1f, 0f), true, isLocal, parent);
 		Run(1.2f, 0.1f);
-		Near(new Vector3(2f, 1f, 0f), move.transform.position);
+		Near(new Vector3(7f, 1f, 0f), move.transform.position);
 
 		move.ReverseMoveTo();
 		Run(1.2f, 0.1f);
-		Near(new Vector3(2f, 0f, 0f), move.transform.position);
+		Near(new Vector3(7f, 0f, 0f), move.transform.position);
 
 		move.MoveTo();
 		Run(0.6f, 0.1f);
 		move.Reset();
-		Assert.Equal(new Vector3(2f, 0f, 0f), move.transform.position);
+		Assert.Equal(new Vector3(7f, 0f, 0f), move.transform.position);
 	}
 
 	[Fact]

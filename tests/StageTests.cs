@@ -41,6 +41,7 @@ public class StageTests : SceneTest
 		sd.swordLevel = 2;
 		sd.treeCount = 9;
 		sd.day = 4;
+		sd.fireLevle = 3;
 		oi.playerObject.transform.position = new Vector3(2.5f, 0.1f, 0f);
 		sd.SetBackData();
 		sd.SaveGameData();
@@ -52,7 +53,7 @@ public class StageTests : SceneTest
 		oi.playerObject.transform.position = Vector3.zero;
 		sd.LoadGameData();
 		sd.LoadGameItemObject();
-		Assert.Equal(new[] { 2, 9, 4 }, new[] { sd.swordLevel, sd.treeCount, sd.day });
+		Assert.Equal(new[] { 2, 9, 4, 3 }, new[] { sd.swordLevel, sd.treeCount, sd.day, sd.fireLevle });
 		Assert.False(sd.isInitGame);
 		Assert.Equal(2.5f, oi.playerObject.transform.position.x);
 		Assert.Equal(items, Items());
@@ -60,11 +61,14 @@ public class StageTests : SceneTest
 		Assert.Equal(new[] { new Vector4(5f, 0f, 0f, 0f) }, Animals());
 
 		oi.SetMapObject(new[] { new Vector4(7f, 0f, 0f, 0f) });
+		sd.fireLevle = 5;
 		sd.SaveContinueData();
 		sd.LoadGameItemObject();
 		Assert.Equal(objects, Objects());
 		Assert.Equal(items, Items());
 		Assert.Empty(Animals());
+		sd.LoadGameData();
+		Assert.Equal(5, sd.fireLevle);
 	}
 
 	[Fact]

@@ -31,6 +31,9 @@ namespace UnityEngine
 	{
 		public static int loadedLevel { get; internal set; }
 
+		/// <summary>There is no editor here: scripts only run in the frame loop.</summary>
+		public static bool isPlaying { get { return true; } }
+
 		/// <summary>Destroys every object that DontDestroyOnLoad does not keep; the level's scene is not built.</summary>
 		public static void LoadLevel(int index)
 		{
