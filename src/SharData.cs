@@ -317,9 +317,9 @@ public class SharData : MonoBehaviour
     public int SetBitData(int data, int count, bool b)
     {
         if (b == true)
-            return Convert.ToInt32(data | (1 << count));
+            return data | (1 << count);
 
-        return Convert.ToInt32(data & (~(1 << count)));
+        return data & (~(1 << count));
     }
 
     public void LoadBejererd()
@@ -346,9 +346,9 @@ public class SharData : MonoBehaviour
         {
             isgameLoad = 0;
 
-            int nBeej = PlayerPrefs.GetInt("bejewrdCount", 0);
-            if (nBeej > 0)
-                bejewrdCount = nBeej;
+            int plainGemCount = PlayerPrefs.GetInt("bejewrdCount", 0);
+            if (plainGemCount > 0)
+                bejewrdCount = plainGemCount;
 
             goldCount += 50;
 
@@ -362,9 +362,9 @@ public class SharData : MonoBehaviour
     /// </summary>
     public void LoadGameItemObject()
     {
-        Vector4[] v4I = new Vector4[PlayerPrefs.GetInt("itemCount", 0)];;
-        Vector4[] v4O = new Vector4[PlayerPrefs.GetInt("objCount", 0)];;
-        Vector4[] v4A = new Vector4[PlayerPrefs.GetInt("animalCount", 0)];;
+        Vector4[] v4I = new Vector4[PlayerPrefs.GetInt("itemCount", 0)];
+        Vector4[] v4O = new Vector4[PlayerPrefs.GetInt("objCount", 0)];
+        Vector4[] v4A = new Vector4[PlayerPrefs.GetInt("animalCount", 0)];
 
         for (int i = 0; i < v4A.Length; ++i)
         {
@@ -392,17 +392,17 @@ public class SharData : MonoBehaviour
 
         // Only x is restored. y and z keep the player's current position.
         float pos = PlayerPrefs.GetFloat("playerPo", 0);
-        Vector3 vv = ObjectInstance.instance.playerObject.transform.position;
-        vv.x = pos;
-        ObjectInstance.instance.playerObject.transform.position = vv;
+        Vector3 playerPos = ObjectInstance.instance.playerObject.transform.position;
+        playerPos.x = pos;
+        ObjectInstance.instance.playerObject.transform.position = playerPos;
 
         ObjectInstance.instance.SetMapAnimals(v4A);
         ObjectInstance.instance.SetMapItems(v4I);
         ObjectInstance.instance.SetMapObject(v4O);
 
         // The backup arrays are reloaded so a later SaveContinueData has a snapshot to write.
-        backobjItems = new Vector4[PlayerPrefs.GetInt("backitemCount", 0)];;
-        backobjObjs = new Vector4[PlayerPrefs.GetInt("backobjCount", 0)];;
+        backobjItems = new Vector4[PlayerPrefs.GetInt("backitemCount", 0)];
+        backobjObjs = new Vector4[PlayerPrefs.GetInt("backobjCount", 0)];
         for (int i = 0; i < backobjItems.Length; ++i)
         {
             backobjItems[i].x = PlayerPrefs.GetFloat("backobjItemX" + i, backobjItems[i].x);
@@ -432,8 +432,6 @@ public class SharData : MonoBehaviour
         // InitGameData sets isInitGame to true. Clearing it marks this state as loaded rather than
         // new.
         isInitGame = false;
-
-        int v = PlayerPrefs.GetInt("version", 2);
 
         swordLevel = PlayerPrefs.GetInt("swordLevel", swordLevel);
         hpLevel = PlayerPrefs.GetInt("hpLevel", hpLevel);
