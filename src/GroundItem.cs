@@ -6,7 +6,7 @@ public class GroundItem : MonoBehaviour
 	public int type;
 	
 	private float MAX_Y = 0.3f;
-    private float mht = 0.5f;
+    private float peakTime = 0.5f;
     private Vector3 destPos;
 	private Vector3 startPos;
     private float vx;
@@ -14,7 +14,7 @@ public class GroundItem : MonoBehaviour
     private float g;
     private float time;
 
-    private float mh;
+    private float peakHeight;
     private float dh;
 
     private float t;
@@ -36,11 +36,11 @@ public class GroundItem : MonoBehaviour
 		destPos.y = 0;
         dh = destPos.x - startPos.y;
         MAX_Y = startPos.y + 0.3f;
-        mh = MAX_Y - startPos.y;
-        // Chosen so the arc peaks 0.3 above start after mht seconds, e.g. g = 0.6/0.25 = 2.4 and
-        // vy = 1.2.
-        g = (float)2 * mh / (mht * (float)mht);
-        vy = (float)Mathf.Sqrt(2 * g * mh);
+        peakHeight = MAX_Y - startPos.y;
+        // Chosen so the arc peaks 0.3 above start after peakTime seconds, e.g. g = 0.6/0.25 = 2.4
+        // and vy = 1.2.
+        g = 2 * peakHeight / (peakTime * peakTime);
+        vy = Mathf.Sqrt(2 * g * peakHeight);
         time = 1;
         vx = -(startPos.x - destPos.x) / time;
 	}
