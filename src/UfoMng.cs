@@ -40,11 +40,11 @@ public class UfoMng : EnemyMng {
 		Instantiate(dieParticle,bodyTrans.position,Quaternion.identity);
 		// Drops scale with tools taken: with count 0 the range is empty and nothing drops; with
 		// count 2 it is 4 to 9 items.
-		int k = Random.Range(count * 2,count * 5);
-		for(int i = 0; i < k; i++)
+		int dropCount = Random.Range(count * 2,count * 5);
+		for(int i = 0; i < dropCount; i++)
 		{
-			int l = GetItemKind();
-			ObjectInstance.instance.CreatSurviveItem(myTrans.position,l);
+			int itemKind = GetItemKind();
+			ObjectInstance.instance.CreatSurviveItem(myTrans.position,itemKind);
 		}
 		ObjectInstance.instance.playerObject.SendMessage("BoomCam",0.05f,SendMessageOptions.DontRequireReceiver);
 		iTween.Stop(lightTrans.gameObject);
@@ -73,13 +73,13 @@ public class UfoMng : EnemyMng {
 				SetAttackEnd();
 				return;
 			}
-			Vector3 diV = myTrans.position;
+			Vector3 pos = myTrans.position;
 			directPo.x = attackTrans.position.x;
 			directPo.y = 0.7f;
 
 			// Within 0.1 of the tool's x it stops and grows the light; otherwise it steps toward
 			// the tool this frame.
-			if(Mathf.Abs(directPo.x - diV.x) < 0.1f)
+			if(Mathf.Abs(directPo.x - pos.x) < 0.1f)
 			{
 				attackState = 1;
 				Vector3 lightV = lightTrans.localScale;
@@ -90,10 +90,10 @@ public class UfoMng : EnemyMng {
 				lightTime = 0;
 			}else
 			{
-				Vector3 forV = (directPo - diV).normalized;
-				diV = diV + forV * runSpeed * Time.deltaTime;
+				Vector3 forV = (directPo - pos).normalized;
+				pos = pos + forV * runSpeed * Time.deltaTime;
 			}
-			myTrans.position = diV;
+			myTrans.position = pos;
 			return;
 		}
 		if(attackState == 1)
@@ -144,23 +144,23 @@ public class UfoMng : EnemyMng {
 	}
 	protected override void FixedUpdate()
 	{
-		Vector3 diV = myTrans.position;
+		Vector3 pos = myTrans.position;
 		if(attakTool == 1)
 		{
-			Vector3 foV = (directPo - diV).normalized;
-			diV = diV + foV * runSpeed * Time.deltaTime * 0.5f;
-			myTrans.position = diV;
+			Vector3 foV = (directPo - pos).normalized;
+			pos = pos + foV * runSpeed * Time.deltaTime * 0.5f;
+			myTrans.position = pos;
 			CheckTool();
 			return;
 		}
 		if(attakTool == 2)
 		{
 			directPo.y = 2;
-			Vector3 foV = (directPo - diV).normalized;
-			diV = diV + foV * runSpeed * Time.deltaTime;
-			myTrans.position = diV;
+			Vector3 foV = (directPo - pos).normalized;
+			pos = pos + foV * runSpeed * Time.deltaTime;
+			myTrans.position = pos;
 			// Leaving targets y 2 but deactivates once past 1.5, so the target is never reached.
-			if(diV.y > 1.5f)
+			if(pos.y > 1.5f)
 				gameObject.SetActive(false);
 			return;
 		}
@@ -171,8 +171,7 @@ public class UfoMng : EnemyMng {
 		{
 			if(myTrans.position.y < 1)
 			{
-				float dirNum = myTrans.position.x;
-				attackTrans = ObjectInstance.instance.GetClosedTool(dirNum, 14);
+				attackTrans = ObjectInstance.instance.GetClosedTool(myTrans.position.x, 14);
 				if(attackTrans != null)
 				{
 					attakTool = 1;
@@ -182,14 +181,14 @@ public class UfoMng : EnemyMng {
 			}
 		}
 		// Picks a new hover point near the player once within 0.1 of the old one.
-		if(Vector3.Distance(directPo, diV) < 0.1f)
+		if(Vector3.Distance(directPo, pos) < 0.1f)
 		{
 			directPo = playerTrans.position;
 			directPo.y = Random.Range(0.5f,1f);
 			directPo.x += Random.Range(-1f,1f);
 		}
-		Vector3 forV = (directPo - diV).normalized;
-		diV = diV + forV * runSpeed * Time.deltaTime;
-		myTrans.position = diV;
+		Vector3 forV = (directPo - pos).normalized;
+		pos = pos + forV * runSpeed * Time.deltaTime;
+		myTrans.position = pos;
 	}
 }
