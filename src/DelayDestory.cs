@@ -11,12 +11,12 @@ public class DelayDestory : MonoBehaviour
         if (isParticle)
         {
 
-            ParticleSystem[] tempP = this.GetComponentsInChildren<ParticleSystem>();
-            for (int i = 0; i < tempP.Length; i++)
+            ParticleSystem[] particles = this.GetComponentsInChildren<ParticleSystem>();
+            for (int i = 0; i < particles.Length; i++)
             {
                 // Order 25 draws these particles above renderers with a lower order in the same
                 // layer.
-                tempP[i].GetComponent<Renderer>().sortingOrder = 25;
+                particles[i].GetComponent<Renderer>().sortingOrder = 25;
             }
 
         }
