@@ -4,10 +4,6 @@ public class EventUp : MonoBehaviour
 {
 
     public GameObject upObject;
-    public EventUp()
-    {
-
-    }
     public void GetEvent(int type)
     {
         if (upObject != null)
