@@ -1,6 +1,6 @@
 using UnityEngine;
 
-/// <summary> 무기 선택 페이지 관리자
+/// <summary> 무기 선택 페이지 관리자 </summary>
 public class WeaponStageMng : MonoBehaviour
 {
     public CharacterSprites	chSprites;
